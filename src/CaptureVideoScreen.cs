@@ -167,8 +167,7 @@ public class CaptureVideoScreen : GameScreen
 				if (videoPanel.video.status == VideoStatus.Editing)
 				{
 					var currentTime = System.DateTime.Now;
-					currentTime.Subtract(videoPanel.video.createdTime);
-					System.TimeSpan dur = new System.TimeSpan(currentTime.Ticks);
+					System.TimeSpan dur = currentTime.Subtract(videoPanel.video.createdTime);
 
 					// Clamped to 0..1 so it can serve as alpha directly, e.g. 0.5 seconds with the
 					// default duration of 1 gives alpha 0.5.
