@@ -123,11 +123,11 @@ public class CaptureVideoScreen : GameScreen
 	{
 		// The shock ability lowers the ban chance by 6.5 points per level, e.g. level 0 shows
 		// "75%" and level 2 gives 0.75 - 0.13 = 0.62, shown as "62%".
-		float rn = 0.75f - 0.065f * Player.Instance.GetAbility<ShockAbility>().level;
-		rn = rn * 100;
+		float banPercent = 0.75f - 0.065f * Player.Instance.GetAbility<ShockAbility>().level;
+		banPercent = banPercent * 100;
 		// This text exists only after InitializeThemes has created the Theme11 selecter, so this
 		// must run after Initialize.
-		banThemeCountFailed.text = rn.ToString("00") + "%";
+		banThemeCountFailed.text = banPercent.ToString("00") + "%";
 	}
 
 	void OnDisable()
@@ -139,9 +139,9 @@ public class CaptureVideoScreen : GameScreen
 			if (videoPanel.video.status == VideoStatus.Published || videoPanel.video.status == VideoStatus.Banned)
 			{
 				UIController.Instance.MoveVideoPanelToChannel(videoPanel);
-				VideoThemeSelecter[] selecter = firstSelecter.transform.parent.GetComponentsInChildren<VideoThemeSelecter>(true);
-				foreach (var i in selecter)
-					i.gameObject.SetActive(true);
+				VideoThemeSelecter[] selecters = firstSelecter.transform.parent.GetComponentsInChildren<VideoThemeSelecter>(true);
+				foreach (var selecter in selecters)
+					selecter.gameObject.SetActive(true);
 
 				VideoController.Instance.NewTrend();
 			}
@@ -162,7 +162,7 @@ public class CaptureVideoScreen : GameScreen
 			}
 			else
 			{
-				var alph = Color.white;
+				var backgroundColor = Color.white;
 				//The editing screen hides after some period of time has passed
 				if (videoPanel.video.status == VideoStatus.Editing)
 				{
@@ -173,7 +173,7 @@ public class CaptureVideoScreen : GameScreen
 					// default duration of 1 gives alpha 0.5.
 					backgroundAlphaProgress = Mathf.Clamp01((float)dur.TotalSeconds / backgroundAlphaDuration);
 
-					alph.a = backgroundAlphaProgress;
+					backgroundColor.a = backgroundAlphaProgress;
 
 					editingInfo.localPosition = Vector3.Lerp(editingInfo.localPosition, Vector3.zero, Time.deltaTime * 8);
 				}
@@ -182,7 +182,7 @@ public class CaptureVideoScreen : GameScreen
 					editingInfo.localPosition = Vector3.Lerp(editingInfo.localPosition, Vector3.left * 1500, Time.deltaTime * 8);
 				}
 				// Any status other than Editing keeps the background fully opaque white.
-				editingBackground.color = alph;
+				editingBackground.color = backgroundColor;
 
 				editingBackground.gameObject.SetActive(true);
 
@@ -233,8 +233,8 @@ public class CaptureVideoScreen : GameScreen
 
 		// The true argument includes inactive selecters, so hidden ones are made tapable too.
 		var selecters = videoPanel.GetComponentsInChildren<VideoThemeSelecter>(true);
-		foreach (var i in selecters)
-			i.tapable = true;
+		foreach (var selecter in selecters)
+			selecter.tapable = true;
 
 		videoPanel.Update();
 	}
@@ -251,15 +251,15 @@ public class CaptureVideoScreen : GameScreen
 		// The index walks trending, knownThemes and trendThemes together, so trending must not be
 		// longer than either array.
 		var index = 0;
-		foreach (var i in trending)
+		foreach (var selecter in trending)
 		{
 			if (VideoController.Instance.knownThemes[index])
 			{
-				i.theme = VideoController.trendThemes[index];
+				selecter.theme = VideoController.trendThemes[index];
 			}
 			else
-				i.theme = null;
-			i.Initialize();
+				selecter.theme = null;
+			selecter.Initialize();
 			index++;
 		}
 	}
@@ -297,9 +297,9 @@ public class CaptureVideoScreen : GameScreen
 			if(newSelecter.theme == VideoTheme.Theme11)
             {
 				// Only Theme11 carries the ban icon, and its Text is the one PercentBan writes to.
-				var isk = Instantiate(banThemeIcon, newSelecter.transform);
-				banThemeCountFailed = isk.GetComponentInChildren<Text>();
-				(isk.transform as RectTransform).anchoredPosition = new Vector3(0, POSY_BAN_THEME, 0);
+				var banIcon = Instantiate(banThemeIcon, newSelecter.transform);
+				banThemeCountFailed = banIcon.GetComponentInChildren<Text>();
+				(banIcon.transform as RectTransform).anchoredPosition = new Vector3(0, POSY_BAN_THEME, 0);
 			}
 		}
 
